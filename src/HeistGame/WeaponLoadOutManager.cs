@@ -72,11 +72,12 @@ namespace HeistGame
             PlayerPrefs.Save();
         }
         /// <summary>
-        /// Leaves LoadOutDBInitialized set, so the next Awake tries to load the deleted key.
+        /// Clearing the flag makes the next Awake reseed from the Inspector loadout.
         /// </summary>
         public void ClearDBData()
         {
             SaveGame.Delete("LoadOut");
+            SetLoadOutDBInitState(false);
         }
 
         public void LoadDBData()

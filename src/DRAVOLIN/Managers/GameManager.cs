@@ -91,6 +91,10 @@ namespace DRAVOLIN.Managers
 
 		public void HideControlls()
         {
+            if (PlayerControls != null)
+            {
+                PlayerControls.SetActive(false);
+            }
         }
 
         public void ShowControlls()
@@ -353,20 +357,17 @@ namespace DRAVOLIN.Managers
                 PlayerStatsManager.instance.playerStats.heistFails += 1;
             #endregion
 
-            // When AdsPlugin exists but no rewarded ad is ready, or a revive was already used,
-            // neither branch runs, so the level never fails from here.
-            if (AdsPlugin.Instance)
+            // A revive is offered only while it is unused and a rewarded ad is ready; otherwise
+            // the level fails as it does without ads.
+            if (AdsPlugin.Instance && !revived && AdsPlugin.Instance.rewardedAvailable())
             {
-                if (!revived && AdsPlugin.Instance.rewardedAvailable())
+                Debug.Log("=+++++++++++++++=== Revive +++++++=============");
+                if (!RevivePanel.activeSelf)
                 {
-                    Debug.Log("=+++++++++++++++=== Revive +++++++=============");
-                    if (!RevivePanel.activeSelf)
-                    {
-                        Debug.Log("=+++++++++++++++=== Revive 2+++++++=============");
-                        indicatorCanvas.SetActive(false);
-                        RevivePanel.SetActive(true);
-                        Time.timeScale = 0;
-                    }
+                    Debug.Log("=+++++++++++++++=== Revive 2+++++++=============");
+                    indicatorCanvas.SetActive(false);
+                    RevivePanel.SetActive(true);
+                    Time.timeScale = 0;
                 }
             }
             else
@@ -946,9 +947,6 @@ namespace DRAVOLIN.Managers
 
             foreach (Weapon w in InventoryManager.instance.primary_weapons)
             {
-                // k is incremented before it is used, so the weapon at position i shows
-                // GunImages[i+1]. GunImages needs one more entry than primary_weapons.
-                k++;
                 if (w.isBought == false)
                 {
                     WeaponLoadOutManager.instance.weaponLoadout.primaryWeaponID = w.ID;
@@ -960,6 +958,7 @@ namespace DRAVOLIN.Managers
                     GunRewardPanel.SetActive(true);
                     break;
                 }
+                k++;
             }
             InventoryManager.instance.SaveDBData();
         }
