@@ -10,12 +10,12 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    /// <summary>Registers the example's scenes and loads one, up to its objects' Start.</summary>
+    /// <summary>Registers the example's scenes and loads one, with its objects started.</summary>
     public static void Start(string scene)
     {
         Scenes.Register();
         SceneManager.LoadScene(scene);
-        Engine.Frames(2);
+        Engine.Frames(3);
     }
 
     /// <summary>One typed line, then one frame.</summary>
