@@ -22,13 +22,13 @@ public static class Host
     public static void Do(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
-        if (words[0] == "wait") Engine.Frames((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60));
-        else if (words[0] == "screen") Screen();
-        else if (words[0] != "")
+        try
         {
-            try { Click(words[0], words.Length > 1 ? words[1] : ""); }
-            catch (Exception e) { Console.WriteLine("error: " + ((e as TargetInvocationException)?.InnerException ?? e).Message); }
+            if (words[0] == "wait") Engine.Frames((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60));
+            else if (words[0] == "screen") Screen();
+            else if (words[0] != "") Click(words[0], words.Length > 1 ? words[1] : "");
         }
+        catch (Exception e) { Console.WriteLine("error: " + ((e as TargetInvocationException)?.InnerException ?? e).Message); }
         Engine.Frame();
     }
 
