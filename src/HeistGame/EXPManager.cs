@@ -1,17 +1,15 @@
-using UnityEngine;
-
-using BayatGames.SaveGameFree;
-
 namespace HeistGame
 {
     /// <summary>
     /// Persistent singleton holding the player's XP, saved under the XP key; every 1000 XP is a
     /// level.
     /// </summary>
-    public class EXPManager : MonoBehaviour, IContentIO
+    public class EXPManager : SavedSingleton<EXPManager, int>
     {
-        public static EXPManager instance;
         public int XP;
+
+        protected override string Key { get { return "XP"; } }
+        protected override int Data { get { return XP; } set { XP = value; } }
 
         /// <summary>
         /// Players start at level 1.
@@ -19,22 +17,6 @@ namespace HeistGame
         public int CurrentLevel
         {
             get { return 1 + XP / 1000; }
-        }
-
-        private void Awake()
-        {
-            //For Singleton
-            if (instance == null)
-            {
-                instance = this;
-            }
-            else if (instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            DontDestroyOnLoad(gameObject);
-            this.LoadOrSeed("XPDBInitialized");
         }
 
         public void AddXP(int amount)
@@ -46,23 +28,5 @@ namespace HeistGame
         {
             SaveDBData();
         }
-
-        #region ESSENTIAL_FUNCTION
-        public void ClearDBData()
-        {
-            SaveGame.Delete("XP");
-            PlayerPrefs.SetInt("XPDBInitialized", 0);
-        }
-
-        public void LoadDBData()
-        {
-            XP = SaveGame.Load<int>("XP");
-        }
-
-        public void SaveDBData()
-        {
-            SaveGame.Save<int>("XP", XP);
-        }
-        #endregion
     }
 }

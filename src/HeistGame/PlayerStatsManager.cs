@@ -1,51 +1,15 @@
-using UnityEngine;
-
-using BayatGames.SaveGameFree;
-
 namespace HeistGame
 {
     /// <summary>
     /// Persistent singleton holding the player's cash and heist counts, saved under the PlayerStats
     /// key.
     /// </summary>
-    public class PlayerStatsManager : MonoBehaviour, IContentIO
+    public class PlayerStatsManager : SavedSingleton<PlayerStatsManager, PlayerStats>
     {
-        public static PlayerStatsManager instance;
         public PlayerStats playerStats;
 
-        private void Awake()
-        {
-            //For Singleton
-            if (instance == null)
-            {
-                instance = this;
-            }
-            else if (instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            DontDestroyOnLoad(gameObject);
-            this.LoadOrSeed("PlayerStatsDBInitialized");
-        }
-
-        #region ESSENTIAL_FUNCTION
-        public void ClearDBData()
-        {
-            SaveGame.Delete("PlayerStats");
-            PlayerPrefs.SetInt("PlayerStatsDBInitialized", 0);
-        }
-
-        public void LoadDBData()
-        {
-            playerStats = SaveGame.Load<PlayerStats>("PlayerStats");
-        }
-
-        public void SaveDBData()
-        {
-            SaveGame.Save<PlayerStats>("PlayerStats", playerStats);
-        }
-        #endregion
+        protected override string Key { get { return "PlayerStats"; } }
+        protected override PlayerStats Data { get { return playerStats; } set { playerStats = value; } }
     }
 
     [System.Serializable]
