@@ -52,6 +52,7 @@ namespace UnityEngine
             routines.Clear();
             Reports.Clear();
             Time.timeScale = 1;
+            time = 0;
             SceneManager.active = "";
             SceneManager.pending = null;
         }
