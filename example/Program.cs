@@ -37,6 +37,7 @@ public static class Host
     static void Click(string target, string values)
     {
         int dot = target.LastIndexOf('.');
+        if (dot < 0) throw new ArgumentException("not a click: " + target);
         string name = target.Substring(0, dot), member = target.Substring(dot + 1);
         string[] place = name.Split('#');
         GameObject go = Engine.ActiveObjects.Where(o => o.name == place[0])

@@ -61,7 +61,7 @@ public class HeistMapTests : GameTest
         Assert.True(Panel.loadingScreen.activeSelf);
         Engine.Frame();
         Assert.True(Reported("Scene loaded: street_03_bank_final"));
-        Assert.Equal(3, SaveGame.Load<HeistDB>("HeistDB").heistsList.Count);
+        Assert.Equal(3, SaveGame.Load<HeistDB>("Heists").heistsList.Count);
 
         NewRun();
         Load("safeHouse");

@@ -1,7 +1,7 @@
 namespace HeistGame
 {
     /// <summary>
-    /// Persistent singleton holding the heists still on offer, saved under the HeistDB key, and the
+    /// Persistent singleton holding the heists still on offer, saved under the Heists key, and the
     /// heist chosen on the map.
     /// </summary>
     public class HeistManager : SavedSingleton<HeistManager, HeistDB>
@@ -9,7 +9,7 @@ namespace HeistGame
         public HeistDB heistDB;
         public Heist currentHeist;
 
-        protected override string Key { get { return "HeistDB"; } }
+        protected override string Key { get { return "Heists"; } }
         protected override HeistDB Data { get { return heistDB; } set { heistDB = value; } }
 
         public void SetCurrentHeist(Heist heist)
