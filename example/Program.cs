@@ -42,27 +42,28 @@ public static class Host
         string[] place = name.Split('#');
         GameObject go = Engine.ActiveObjects.Where(o => o.name == place[0])
             .ElementAtOrDefault(place.Length > 1 ? int.Parse(place[1]) - 1 : 0);
-        object[] owners = go ? go.GetComponents<Component>() : new object[] { null };
+        Component[] owners = go ? go.GetComponents<Component>() : null;
         Type[] types = go ? owners.Select(o => o.GetType()).ToArray()
             : typeof(DRAVOLIN.Managers.GameManager).Assembly.GetTypes().Where(t => t.Name == name).ToArray();
+        BindingFlags flags = BindingFlags.Public | (go ? BindingFlags.Instance : BindingFlags.Static);
+        string[] args = values == "" ? new string[0] : values.Split(' ');
         for (int i = 0; i < types.Length; i++)
         {
-            BindingFlags flags = BindingFlags.Public | (go ? BindingFlags.Instance : BindingFlags.Static);
-            string[] args = values == "" ? new string[0] : values.Split(' ');
+            object owner = go ? owners[i] : null;
             MethodInfo[] named = types[i].GetMethods(flags).Where(m => m.Name == member).ToArray();
             MethodInfo method = named.FirstOrDefault(m => m.GetParameters().Length == args.Length)
                 ?? named.FirstOrDefault(m => m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(string) }));
             if (method != null)
             {
                 ParameterInfo[] ps = method.GetParameters();
-                if (ps.Length == 1 && ps[0].ParameterType == typeof(string)) args = new[] { values };
-                method.Invoke(owners[Math.Min(i, owners.Length - 1)], ps.Select((p, k) => Convert(args[k], p.ParameterType)).ToArray());
+                string[] given = ps.Length == 1 && ps[0].ParameterType == typeof(string) ? new[] { values } : args;
+                method.Invoke(owner, ps.Select((p, k) => Convert(given[k], p.ParameterType)).ToArray());
                 return;
             }
             FieldInfo field = types[i].GetField(member, flags);
             if (field != null)
             {
-                field.SetValue(owners[Math.Min(i, owners.Length - 1)], Convert(values, field.FieldType));
+                field.SetValue(owner, Convert(values, field.FieldType));
                 return;
             }
         }

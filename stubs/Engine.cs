@@ -65,7 +65,7 @@ namespace UnityEngine
                 if (b.awoken && !b.started && Live(b)) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in Live())
                 if (b.started && Live(b)) Send(b, "Update");
-            Resume(r => r.wait == null || r.wait is AsyncOperation
+            Resume(r => r.wait == null
                 || (r.wait is WaitForSeconds && time >= r.until - 1e-6)
                 || (r.wait is WaitForFixedUpdate && Time.timeScale > 0)
                 || (r.wait is Coroutine c && c.done));
