@@ -96,14 +96,13 @@ namespace UnityEngine
             building = true;
             try { build(); }
             finally { building = false; }
-            foreach (GameObject go in objects.ToList()) AwakeTree(go);
+            foreach (GameObject root in objects.Where(o => !o.transform.parent).ToList()) AwakeTree(root);
         }
 
         static IEnumerable<MonoBehaviour> Live() => objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList());
         static bool Live(MonoBehaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 
-        internal static IEnumerable<Component> ActiveComponents() =>
-            objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components);
+        internal static IEnumerable<Component> ActiveComponents() => ActiveObjects.SelectMany(o => o.components);
 
         static void Send(MonoBehaviour b, string message)
         {

@@ -95,12 +95,12 @@ namespace UnityEngine
                     && !f.FieldType.IsArray && f.FieldType != typeof(string) && f.GetValue(c) == null && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
             components.Add(c);
-            if (!Engine.building) Engine.AwakeTree(this);
+            Engine.AwakeTree(this);
             return c;
         }
 
         /// <summary>Active objects only.</summary>
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o && o.name == name && o.activeInHierarchy);
+        public static GameObject Find(string name) => Engine.ActiveObjects.FirstOrDefault(o => o.name == name);
     }
 
     public class Component : Object
