@@ -183,7 +183,8 @@ public class InventoryManager: MonoBehaviour , IContentIO
 
     /// <summary>
     /// Styles one list button from the weapon's flags and also writes isSelected and isLocked back
-    /// onto the weapon.
+    /// onto the weapon. It sets the shared Buy and Select buttons too, so whatever rebuilds the list
+    /// sets them again for the current weapon.
     /// </summary>
     public void AdjustWeaponBtn(GameObject weaponBtn, Weapon weapon)
     {
@@ -367,6 +368,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
         if( current_Weapon.ID < 5 )
         {
             AddPrimaryWeaponsInScrollView();
+            GunBtnPress(current_Weapon);
         }
         
     }
@@ -382,6 +384,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
         if (current_Weapon.ID >= 5)
         {
             AddSecondaryWeaponsInScrollView();
+            GunBtnPress(current_Weapon);
         }
     }
 
@@ -475,6 +478,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
 
             instance.SaveDBData();
             AddPrimaryWeaponsInScrollView();
+            GunBtnPress(current_Weapon);
 
             GameAnalytics.NewDesignEvent("Inventory:Primary_" + current_Weapon.name + "_Selected", 0f);
 
@@ -499,6 +503,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
 
             instance.SaveDBData();
             AddSecondaryWeaponsInScrollView();
+            GunBtnPress(current_Weapon);
 
             GameAnalytics.NewDesignEvent("Inventory:Side Arm_" + current_Weapon.name + "_Selected", 0f);
         }
@@ -632,7 +637,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
         {
             AddSecondaryWeaponsInScrollView();
         }
-
+        GunBtnPress(current_Weapon);
     }
 
     public void LevelUP()
@@ -648,7 +653,7 @@ public class InventoryManager: MonoBehaviour , IContentIO
         {
             AddSecondaryWeaponsInScrollView();
         }
-
+        GunBtnPress(current_Weapon);
 
 
     }

@@ -263,7 +263,7 @@ public class GameplayTests : GameTest
         Assert.True(PlayerPrefs.HasKey(GameConstants.DemoPref));
         Assert.Equal(0, mManagers.mHeadshotManager.headCount);
         Assert.Equal(1, PlayerStatsManager.instance.playerStats.heistAttempts);
-        Assert.True(Reported("GameAnalytics: Resistance: 1_Win Restart Clicked"));
+        Assert.True(Reported("GameAnalytics: Resistance: 1_Fail Restart Clicked"));
 
         Click("GameManager.Next");
         Assert.Equal(2, GameConstants.LEVELNO);

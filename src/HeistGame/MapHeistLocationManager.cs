@@ -30,12 +30,9 @@ namespace HeistGame
             Location = this.transform.Find("Location").GetComponent<Text>();
             Emphasizer = this.transform.Find("Btn").transform.Find("Emphasizer").GetComponent<Image>();
             Location.text = locationName;
-        }
-        void Start()
-        {
 
-            // Overwrites Inspector colours; selectedColor is always red, and the normal colour is
-            // reset unless AssignHeist runs after Start.
+            // Overwrites Inspector colours; selectedColor is always red. Set here, before any Start,
+            // so the manager's AssignHeist always gives the difficulty colour after it.
             normalColor = Color.green;
             selectedColor = Color.red;
         }

@@ -528,7 +528,8 @@ namespace DRAVOLIN.Managers
             // asynchronous.
             SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name);
 
-            if (GameConstants.isGameOver)
+            // Only the complete dialog marks a win; isGameOver is set by a fail as well.
+            if (!LevelCompleteDLG.activeSelf)
             {
                 if (GameConstants.LEVELNO >= 0 && GameConstants.LEVELNO <= 4)
                 {
@@ -616,7 +617,8 @@ namespace DRAVOLIN.Managers
             SceneManager.LoadScene("safeHouse");
             GameAnalytics.NewDesignEvent("UI_Navigation:Game_Play:Home_Press_On_Level_" + GameConstants.LEVELNO, 0f);
 
-            if (GameConstants.isGameOver)
+            // Only the complete dialog marks a win; isGameOver is set by a fail as well.
+            if (!LevelCompleteDLG.activeSelf)
             {
                 if (GameConstants.LEVELNO >= 0 && GameConstants.LEVELNO <= 4)
                 {
@@ -656,11 +658,10 @@ namespace DRAVOLIN.Managers
         public void ClickStars(int len)
         {
             _Len = len;
-            // Indexes RateStarts directly, so len must not exceed its length. Stars switched on by
-            // an earlier click are never switched off again.
-            for (int i = 0; i < len; i++)
+            // Lights the first len stars and switches off any that an earlier click lit.
+            for (int i = 0; i < RateStarts.Length; i++)
             {
-                RateStarts[i].SetActive(true);
+                RateStarts[i].SetActive(i < len);
             }
             RateButton.interactable = true;
 
@@ -930,14 +931,18 @@ namespace DRAVOLIN.Managers
         public GameObject GunRewardPanel;
         /// <summary>
         /// Deselects every primary weapon, then unlocks and equips the first one not yet bought,
-        /// and saves both the loadout and the inventory.
+        /// and saves both the loadout and the inventory. With every primary weapon already bought
+        /// there is no reward, and the selection stays.
         /// </summary>
         public void GiveThreeStarReward()
         {
-            foreach (Weapon w in InventoryManager.instance.primary_weapons)
+            if (System.Array.Exists(InventoryManager.instance.primary_weapons, weapon => weapon.isBought == false))
             {
-                w.isSelected = false;
+                foreach (Weapon w in InventoryManager.instance.primary_weapons)
+                {
+                    w.isSelected = false;
 
+                }
             }
             int k = 0;
             foreach (var item in GunImages)
