@@ -824,7 +824,6 @@ namespace DRAVOLIN.Managers
                 // Auto currently runs only the fade-out.
                 case FadeType.Auto:
                     {
-                        float tempDuration = duration / 10;
                         yield return StartCoroutine(FadeInRoutine(duration, FadeType.Out));
                     }
                     break;
